@@ -73,11 +73,12 @@ namespace TrackIt.Core.DataAccess
         }
 
         /// <summary>
-        /// Locks the row for the user unless another user holds it; gives the holder afterwards.
+        /// Locks the row for the user unless someone holds it already; gives the holder afterwards.
+        /// Relocking keeps the lock's version.
         /// </summary>
         public (string Owner, DateTime Version) Lock(int id, string user)
         {
-            if (!_locks.TryGetValue(id, out var held) || held.Owner == user)
+            if (!_locks.TryGetValue(id, out var held))
             {
                 held = (user, DateTime.Now);
                 _locks[id] = held;

@@ -10,9 +10,6 @@ namespace TrackIt.Framework.Component
     {
         public ComponentTypeAttribute(string value)
         {
-            Value = value;
         }
-
-        public string Value { get; }
     }
 }

@@ -28,10 +28,5 @@ namespace TrackIt.Framework.ErrorHandling
         /// </summary>
         [DefaultErrorMessage("Access denied: the {0} operation {1} is not granted.")]
         public static readonly ErrorCode AccessDenied = new ErrorCode("Framework.002");
-
-        public override string ToString()
-        {
-            return Code;
-        }
     }
 }

@@ -11,15 +11,6 @@ namespace TrackIt.Utility.CodeGeneration
     {
         public DAOMethodAttribute(string domain, string daoMethod, string memberName)
         {
-            Domain = domain;
-            DAOMethod = daoMethod;
-            MemberName = memberName;
         }
-
-        public string Domain { get; }
-
-        public string DAOMethod { get; }
-
-        public string MemberName { get; }
     }
 }
