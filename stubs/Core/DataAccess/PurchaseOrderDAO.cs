@@ -59,7 +59,7 @@ namespace TrackIt.Core.DataAccess
         public static PurchaseOrderInfoCollection GetAllInfos(DBSession session)
         {
             PurchaseOrderInfoCollection infos = new PurchaseOrderInfoCollection();
-            infos.AddRange(GetAll(session).Select(ToInfo));
+            infos.AddRange(session.Database.PurchaseOrders.Find<PurchaseOrderCollection>(o => true).Select(ToInfo));
             return infos;
         }
 
