@@ -1,4 +1,5 @@
 using System;
+using Moq;
 using TrackIt.Core.BOM.Purchasing;
 using TrackIt.Core.BOM.SoftwareLicensing;
 using TrackIt.Core.Credential;
@@ -116,6 +117,44 @@ namespace TrackIt.Business.Purchasing.Tests
             SoftwareLicenseDAO.CreateAndLoad(Session, new SoftwareLicense { PurchaseOrderNumber = "6", Quantity = 3 });
 
             Assert.Equal(10, Assert.Single(Component.FindSoftwareLicenses(Session, "5")).Quantity);
+        }
+
+        [Fact]
+        public void ObserverIsToldBeforeAndAfterEachCall()
+        {
+            Mock<AbstractPurchasingObserver> observer = new Mock<AbstractPurchasingObserver>();
+            PurchaseOrder order = new PurchaseOrder { Shipping = 5m };
+            decimal totalBefore = -1m, totalAfter = -1m;
+            observer.Setup(o => o.PreCalculateTotal(order)).Callback(() => totalBefore = order.Total);
+            observer.Setup(o => o.PostCalculateTotal(order)).Callback(() => totalAfter = order.Total);
+            Component.Observer = observer.Object;
+            Purchasing viewer = PurchasingFactory.GetInstance(new SecurityCredentials("viewer", PurchasingSecurableOperations.ViewPurchaseOrder));
+            viewer.Observer = observer.Object;
+
+            Component.CalculateTotal(order);
+            Assert.Same(ErrorCode.AccessDenied, Assert.Throws<PurchasingException>(() => viewer.DeletePurchaseOrder(Session, order)).Code);
+
+            observer.Verify(o => o.PreCalculateTotal(order), Times.Once());
+            observer.Verify(o => o.PostCalculateTotal(order), Times.Once());
+            Assert.Equal(0m, totalBefore);
+            Assert.Equal(5m, totalAfter);
+            observer.Verify(o => o.PreDeletePurchaseOrder(Session, order), Times.Once());
+            observer.Verify(o => o.PostDeletePurchaseOrder(It.IsAny<DBSession>(), It.IsAny<PurchaseOrder>()), Times.Never());
+        }
+
+        [Fact]
+        public void OnInitChangesTheCallerAndDisposeEndsTheComponent()
+        {
+            Component.Observer = new Mock<AbstractPurchasingObserver>().Object;
+
+            Component.OnInit(new SecurityCredentials("viewer", PurchasingSecurableOperations.ViewPurchaseOrder));
+            Component.GetAllPurchaseOrders(Session);
+            PurchasingException refused = Assert.Throws<PurchasingException>(() => Component.CreatePurchaseOrder(Session, new PurchaseOrder()));
+            Assert.Same(ErrorCode.AccessDenied, refused.Code);
+
+            Component.Dispose();
+            Assert.Null(Component.Observer);
+            Assert.Throws<NullReferenceException>(() => Component.GetAllPurchaseOrders(Session));
         }
     }
 }
