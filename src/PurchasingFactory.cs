@@ -25,7 +25,8 @@ namespace TrackIt.Business.Purchasing
     public static class PurchasingFactory
     {
         /// <summary>
-        /// Guards one-time type resolution only. Instance creation after that is not serialized.
+        /// Guards one-time type resolution and the shared observer's creation. Instance creation
+        /// after that is not otherwise serialized.
         /// </summary>
         private static object FactoryInitializationLock = new object();
         
@@ -190,14 +191,16 @@ namespace TrackIt.Business.Purchasing
                 
 				purchasingInstance.OnInit( credentials );
                 
-                // The shared observer is created lazily without a lock, so concurrent first calls
-                // can each create one. Some instances may then hold an observer that later gets
-                // replaced.
+                // The shared observer is created lazily under the factory lock, so concurrent first
+                // calls create only one and every instance holds that same observer.
                 if (_observerClassType != null)
                 {
-                    if (Observer == null)
+                    lock (FactoryInitializationLock)
                     {
-                        Observer = (AbstractPurchasingObserver) Activator.CreateInstance(_observerClassType);
+                        if (Observer == null)
+                        {
+                            Observer = (AbstractPurchasingObserver) Activator.CreateInstance(_observerClassType);
+                        }
                     }
                     
                     purchasingInstance.Observer = Observer;

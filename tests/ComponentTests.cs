@@ -151,6 +151,8 @@ namespace TrackIt.Business.Purchasing.Tests
             Component.GetAllPurchaseOrders(Session);
             PurchasingException refused = Assert.Throws<PurchasingException>(() => Component.CreatePurchaseOrder(Session, new PurchaseOrder()));
             Assert.Same(ErrorCode.AccessDenied, refused.Code);
+            Component.OnReinit(new SecurityCredentials("maker", PurchasingSecurableOperations.AddPurchaseOrder));
+            Assert.True(Component.CreatePurchaseOrder(Session, new PurchaseOrder()).Id > 0);
 
             Component.Dispose();
             Assert.Null(Component.Observer);
