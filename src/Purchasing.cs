@@ -58,9 +58,7 @@ namespace TrackIt.Business.Purchasing
             [DebuggerNonUserCode()]
             get
             {
-                // The cast to object forces a reference comparison, so an overloaded equality
-                // operator on LoggingCategory cannot change the outcome.
-                if ((object)_serviceLoggingCategory == null)
+                if (_serviceLoggingCategory == null)
                 {
                     _serviceLoggingCategory = new LoggingCategory("Purchasing");
                 }
@@ -121,7 +119,7 @@ namespace TrackIt.Business.Purchasing
             [DebuggerNonUserCode()]
             get
             {
-                if ((object)_componentConfigurationDefault == null)
+                if (_componentConfigurationDefault == null)
                 {
                     _componentConfigurationDefault = RampComponentConfiguration.GetComponentConfigurationDefault("TrackIt.Business.Purchasing");
                 }

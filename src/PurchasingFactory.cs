@@ -66,8 +66,7 @@ namespace TrackIt.Business.Purchasing
         /// </summary>
         public static InstanceInformation GetInstanceInformation()
         {
-            Purchasing wrapper = GetInstance((SecurityCredentials)null);
-			return wrapper.GetInstanceInformation();
+            return GetInstance(null).GetInstanceInformation();
         }
         
         public static Purchasing GetInstance(SecurityCredentials credentials)
@@ -115,7 +114,7 @@ namespace TrackIt.Business.Purchasing
                             {
                                 // Configuration specified in the specification does not exist,
                                 // so mark a configuration exception and be gone!
-                                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError, "Implementation class not specified in configuration.");
+                                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Implementation class not specified in configuration.");
                             }
                             
                             String componentInstanceType = ComponentInstanceType.SERVER.ToString();
@@ -135,7 +134,7 @@ namespace TrackIt.Business.Purchasing
                             _wrapperImplementationClassType = System.Type.GetType(implClass);
                             if (_wrapperImplementationClassType == null)
                             {
-                                throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError, "Cannot load type: " + implClass);
+                                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Cannot load type: " + implClass);
                             }
                             else
                             {
@@ -146,7 +145,7 @@ namespace TrackIt.Business.Purchasing
                                     _observerClassType = System.Type.GetType(_observerClass);
                                     if (_observerClassType == null)
                                     {
-                                        throw new ConfigurationException((ErrorCode)ConfigurationErrorCode.ConfigurationBoostrapError, "Cannot load type: " + _observerClass);
+                                        throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Cannot load type: " + _observerClass);
                                     }
                                 }
 
@@ -167,7 +166,6 @@ namespace TrackIt.Business.Purchasing
                     }
                 }
                 
-                Purchasing purchasingInstance = null;
                 // Reached only after initialization has succeeded. This null check is kept as a
                 // guard.
                 if (_wrapperImplementationClassType == null)
@@ -177,7 +175,7 @@ namespace TrackIt.Business.Purchasing
  
                 // Each call creates a new instance, which requires the implementation type to have
                 // a public parameterless constructor.
-                purchasingInstance = (Purchasing) Activator.CreateInstance(_wrapperImplementationClassType);
+                Purchasing purchasingInstance = (Purchasing) Activator.CreateInstance(_wrapperImplementationClassType);
                 
                 if (ValueUtility.IsNotEmptyOrNullString(host))
                 {
