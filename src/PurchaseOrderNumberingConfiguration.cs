@@ -68,11 +68,10 @@ namespace TrackIt.Business.Purchasing
                     try
                     {
                         string value = iniWrapper.GetINIValue(_purchaseOrderNumberingConfigSectionName, _purchaseOrderNumberingConfigKeyName);
-                        int iInt;
-                        // A missing or non-numeric value leaves iInt at 0, so the switch reads as
-                        // off. Any nonzero number, such as 2 or -1, reads as on.
-                        int.TryParse(value, out iInt);
-                        _autoIncrementPurchaseOrders = Convert.ToBoolean(iInt);
+                        // A missing or non-numeric value leaves autoIncrementFlag at 0, so the switch
+                        // reads as off. Any nonzero number, such as 2 or -1, reads as on.
+                        int.TryParse(value, out int autoIncrementFlag);
+                        _autoIncrementPurchaseOrders = Convert.ToBoolean(autoIncrementFlag);
                     }
                     finally
                     {

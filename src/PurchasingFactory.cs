@@ -120,15 +120,15 @@ namespace TrackIt.Business.Purchasing
                             String componentInstanceType = ComponentInstanceType.SERVER.ToString();
                             
                             LoggingCategory logCat = Purchasing.ServiceLoggingCategory;
-                            TrackIt.Utility.Common.Stopwatch st = Log.TraceIn(logCat);
+                            TrackIt.Utility.Common.Stopwatch stopwatch = Log.TraceIn(logCat);
                             
-                            String[] temp = _wrapperImplementationClass.Split(',');
+                            String[] implementationClassParts = _wrapperImplementationClass.Split(',');
                             // Keeps the namespace of the configured class, replaces its last
                             // segment with "Purchasing" plus the instance type, and appends the
                             // second comma part. For example, "A.B.X, Asm" becomes
                             // "A.B.PurchasingSERVER, Asm". A value with no '.' or no comma makes
                             // this throw, and the general catch wraps the error.
-                            String implClass = temp[0].Substring(0, temp[0].LastIndexOf(".")) + ".Purchasing" + componentInstanceType + "," + temp[1];
+                            String implClass = implementationClassParts[0].Substring(0, implementationClassParts[0].LastIndexOf(".")) + ".Purchasing" + componentInstanceType + "," + implementationClassParts[1];
                             // GetType returns null rather than throwing when the type cannot be
                             // found, which is why the next line tests for null.
                             _wrapperImplementationClassType = System.Type.GetType(implClass);
@@ -149,7 +149,7 @@ namespace TrackIt.Business.Purchasing
                                     }
                                 }
 
-                                Log.TraceOut(logCat, st);
+                                Log.TraceOut(logCat, stopwatch);
                                 
                                 // Set last, after both types resolve. A failure above leaves the
                                 // factory uninitialized so the next call retries.

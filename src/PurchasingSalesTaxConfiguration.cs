@@ -104,11 +104,10 @@ namespace TrackIt.Business.Purchasing
                         // writes 0 on failure. Parsing and the ToString on save both use the
                         // current culture.
                         double.TryParse(iniWrapper.GetINIValue(_purchaseSalesTaxSectionName, _poTaxRateKey), out _poTaxRate);
-                        int iInt = 0;
-                        int.TryParse(iniWrapper.GetINIValue(_purchaseSalesTaxSectionName, _poTaxShippingKey), out iInt);
+                        int.TryParse(iniWrapper.GetINIValue(_purchaseSalesTaxSectionName, _poTaxShippingKey), out int taxShippingFlag);
                         // A missing or non-numeric value reads as not taxing shipping; any nonzero
                         // integer reads as taxing it.
-                        _poTaxShipping = Convert.ToBoolean(iInt);
+                        _poTaxShipping = Convert.ToBoolean(taxShippingFlag);
                     }
                     finally
                     {
