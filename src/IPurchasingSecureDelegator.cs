@@ -99,8 +99,8 @@ namespace TrackIt.Business.Purchasing
     	/// </summary>
     	void OnInit(object initData);
     	/// <summary>
-    	/// Called by the interceptor only when a delegator is present. The interceptor's own stored
-    	/// credentials are not changed.
+    	/// Called by the interceptor only when a delegator is present, after it has replaced its own
+    	/// stored credentials.
     	/// </summary>
     	void OnReinit(object initData);
     	void OnRegister();

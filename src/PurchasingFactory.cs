@@ -208,7 +208,7 @@ namespace TrackIt.Business.Purchasing
             }
             catch ( BaseException )
             {
-                // Just rethrow "as is",.
+                // Just rethrow "as is".
                 throw;
             }
             catch ( Exception ex )

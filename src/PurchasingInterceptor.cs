@@ -25,7 +25,7 @@ namespace TrackIt.Business.Purchasing
         #region Private Members
 
         /// <summary>
-        /// Set only by OnInit and cleared by Dispose. Every delegated call passes it through
+        /// Set by OnInit and OnReinit and cleared by Dispose. Every delegated call passes it through
         /// unchanged, so calls made before OnInit or after Dispose send null credentials.
         /// </summary>
         private SecurityCredentials _credentials;
