@@ -16,12 +16,12 @@ namespace TrackIt.Business.Purchasing
             {
                 if (_purchaseOrderNumberingConfigLocator == null)
                 {
-                    _purchaseOrderNumberingConfigLocator = ConfigurationLocatorFactory.GetSystemConfigurationLocator(_purchaseOrderNumberingConfig);
+                    _purchaseOrderNumberingConfigLocator = ConfigurationLocatorFactory.GetSystemConfigurationLocator(_purchaseOrderNumberingConfigKey);
                 }
                 return _purchaseOrderNumberingConfigLocator;
             }
         }
-        private static readonly string _purchaseOrderNumberingConfig = "TrackItConfig";
+        private static readonly string _purchaseOrderNumberingConfigKey = "TrackItConfig";
         private static readonly string _purchaseOrderNumberingConfigFile = "TrackItConfig.cfg";
         private static readonly string _purchaseOrderNumberingConfigSectionName = "Config";
         private static readonly string _purchaseOrderNumberingConfigKeyName = "POAuto";
